@@ -65,8 +65,7 @@ namespace Calbevex.BELVIZA.Jasper
             JasperFree(bmpPointer);
             // The native library returns the bitmap as encoded bytes, which Utils.ToBitmap turns
             // into a Bitmap.
-            Bitmap bitmap = Utils.ToBitmap(bytes);
-            return bitmap;
+            return Utils.ToBitmap(bytes);
         }
     }
 }
